@@ -15,16 +15,8 @@ namespace InvoiceApp
         {
             InitializeComponent();
 
-            // The list shows 200 generated entries, "0) TestObjekt" through "199) TestObjekt".
-            // arrDate only becomes the DataContext and does not fill the list.
-            IList<string> Objekts = new List<string>();
-            for (int i = 0; i < 200; i++)
-            {
-                var TestObjekt = i.ToString() + ") TestObjekt";
-                Objekts.Add(TestObjekt);
-            }
-
-            IC.ItemsSource = Objekts;
+            // The list shows the user's numbered measurement dates, one line each.
+            IC.ItemsSource = arrDate;
             DataContext = arrDate;
         }
     }

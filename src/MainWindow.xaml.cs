@@ -81,6 +81,8 @@ namespace InvoiceApp
 
         #region Menu Click
 
+        // The export that Datei → Öffnen last loaded; both save handlers copy it.
+        private string _OpenedFilename;
 
         public void MenuOpenFile_Click(object sender, RoutedEventArgs e)
         {
@@ -96,6 +98,7 @@ namespace InvoiceApp
             {
                 Title = "Schorni-Abrechnung";
                 string filename = openFileDialog.FileName;
+                _OpenedFilename = filename;
 
                 Reader reader = new Reader();
                 IEnumerable<UserModel> getUserTableCount = reader.GetUserCount(filename);
@@ -111,6 +114,9 @@ namespace InvoiceApp
 
         protected void MenuSaveFile_Click(object sender, RoutedEventArgs e)
         {
+            if (_OpenedFilename == null)
+                return;
+
             Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
 
             saveFileDialog.FileName = "";
@@ -120,6 +126,7 @@ namespace InvoiceApp
             if (saveFileDialog.ShowDialog() == true)
             {
                 string filename = saveFileDialog.FileName;
+                File.WriteAllBytes(filename, File.ReadAllBytes(_OpenedFilename));
             }
 
         }
@@ -127,6 +134,8 @@ namespace InvoiceApp
 
         private void MenuSaveAsFile_Click(object sender, RoutedEventArgs e)
         {
+            if (_OpenedFilename == null)
+                return;
 
             Microsoft.Win32.SaveFileDialog fileDialog = new Microsoft.Win32.SaveFileDialog();
 
@@ -137,6 +146,7 @@ namespace InvoiceApp
             if (fileDialog.ShowDialog() == true)
             {
                 string filename = fileDialog.FileName;
+                File.WriteAllBytes(filename, File.ReadAllBytes(_OpenedFilename));
             }
         }//SaveAsFile
 
@@ -285,9 +295,7 @@ namespace InvoiceApp
                 {
 
                     InvoiceSecond result = new InvoiceSecond(selItem.ElementAtOrDefault(0), UserTable.ItemsSource);
-                    // The invoice is rendered without being shown or laid out, so the snapshot
-                    // reflects whatever size it has before display.
-                    renderTargetBitmap.Render(result);
+                    renderTargetBitmap.Render(LayOutContent(result));
                     pngImage.Frames.Add(BitmapFrame.Create(renderTargetBitmap));
                     // File.Create overwrites any earlier snapshot at this fixed path, so only the
                     // latest invoice image survives.
@@ -319,17 +327,29 @@ namespace InvoiceApp
                     // GetCellContent can return null when the row is not realized, which would
                     // fail before the cast.
                     InvoiceSecond result = new InvoiceSecond(((UserModel)cell.Column.GetCellContent(item1).DataContext).ID, UserTable.ItemsSource);
-                    renderTargetBitmap.Render(result);
+                    renderTargetBitmap.Render(LayOutContent(result));
                     pngImage.Frames.Add(BitmapFrame.Create(renderTargetBitmap));
                     using (Stream fileStream = File.Create(@"C:\Users\user\Desktop\TestDatei\test.png"))
                     {
                         pngImage.Save(fileStream);
                     }
-                    // Shown only after rendering, so the saved image comes from the pre-display
-                    // state.
+                    // Shown only after the snapshot is written.
                     result.Show();
                 }
             }
+        }
+
+        /// <summary>
+        /// A window that was never shown is not laid out, so its content is measured and arranged
+        /// at the 800x535 canvas size before it is rendered into the snapshot.
+        /// </summary>
+        private static UIElement LayOutContent(Window invoice)
+        {
+            UIElement content = (UIElement)invoice.Content;
+            content.Measure(new Size(800, 535));
+            content.Arrange(new Rect(0, 0, 800, 535));
+            content.UpdateLayout();
+            return content;
         }
 
         private void chkSelectAll_Checked(object sender, RoutedEventArgs e)

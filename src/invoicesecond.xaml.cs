@@ -31,6 +31,7 @@ namespace InvoiceApp
                 DataContext = Test;
 
                 InvoiceBody IB = new InvoiceBody(Test.ElementAt(0).arrDate);
+                UIControl.Child = IB;
             }
         }
 

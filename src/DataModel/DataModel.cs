@@ -194,7 +194,7 @@ namespace InvoiceApp.DataModel
             set
             {
                 _isSelected = value;
-                OnChanged("isSelected");
+                OnChanged("IsSelected");
             }
         }
 

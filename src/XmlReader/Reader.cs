@@ -139,6 +139,9 @@ namespace InvoiceApp.XmlReader
         public IEnumerable<UserModel> GetUserCount(string Filename)
         {
             XmlDocument Doc = new XmlDocument();
+
+            // GetUserData() and Read() load the file named here.
+            _Filename = Filename;
             
             try 
             { 
@@ -147,7 +150,8 @@ namespace InvoiceApp.XmlReader
             catch(System.IO.FileNotFoundException)
             {
                 System.Windows.MessageBox.Show("Datei im Verzeichnis : " + Filename + " wurde nicht gefunden");
-              
+
+                return null;
             }
             catch (System.Xml.XmlException)
             {
