@@ -279,9 +279,9 @@ namespace InvoiceApp
 
                 ItemsControl item = new ItemsControl();
 
-                // Iterates Items, not ItemsSource, so every row must be a UserModel or the cast in
-                // the loop throws.
-                foreach (UserModel user in UserTable.Items)
+                // Only UserModel rows carry a check box; the UserDataModel rows of the get-data
+                // button are skipped.
+                foreach (UserModel user in UserTable.Items.OfType<UserModel>())
                 {
                     if (user.IsSelected == true)
                     {
@@ -315,13 +315,13 @@ namespace InvoiceApp
                         result.Show();
                     }
                 }
-                // With no checkbox set, the focused cell decides the invoice; with no current cell
-                // there is nothing to bill and the handler returns.
+                // With no checkbox set, the focused cell decides the invoice; with no current cell,
+                // or one outside a UserModel row, there is nothing to bill and the handler returns.
                 if (selItem.Count() < 1)
                 {
                     UserTable.CurrentCell.ToString();
                     DataGridCellInfo cell = UserTable.CurrentCell;
-                    if (cell.Column == null)
+                    if (cell.Column == null || !(cell.Item is UserModel))
                         return;
                     var item1 = cell.Item;
                     // GetCellContent can return null when the row is not realized, which would
@@ -356,14 +356,14 @@ namespace InvoiceApp
         {
             // Sets IsSelected directly; the row checkboxes bind to it with PropertyChanged, so
             // they refresh only if UserModel raises change notification.
-            foreach (var item in UserTable.Items)
+            foreach (var item in UserTable.Items.OfType<UserModel>())
             {
                 ((UserModel)item).IsSelected = true;
             }
         }
         private void chkSelectAll_Unchecked(object sender, RoutedEventArgs e)
         {
-            foreach (var item in UserTable.Items)
+            foreach (var item in UserTable.Items.OfType<UserModel>())
             {
                 ((UserModel)item).IsSelected = false;
             }
@@ -391,7 +391,7 @@ namespace InvoiceApp
         private void DebugButton_Click(object sender, RoutedEventArgs e)
         {
             List<int> selItem = new List<int>();
-            foreach (UserModel user in UserTable.Items)
+            foreach (UserModel user in UserTable.Items.OfType<UserModel>())
             {
                 if (user.IsSelected == true)
                 {
@@ -405,9 +405,7 @@ namespace InvoiceApp
             if (selItem.Count == 0)
                 return;
 
-            // ItemsSource must be an IEnumerable<UserModel>; a file loaded through
-            // BtnGetData_Click binds UserDataModel instead, and this cast would fail.
-            IEnumerable<UserModel> userFilter = from item in (IEnumerable<UserModel>)UserTable.ItemsSource
+            IEnumerable<UserModel> userFilter = from item in UserTable.Items.OfType<UserModel>()
                                                        where item.ID == selItem.ElementAt(0)
                                                        select item;
 

@@ -190,7 +190,7 @@ namespace InvoiceApp
 
             var textBlock = new TextBlock();
             textBlock.FontFamily = textBlockFont;
-            textBlock.Text = "{Binding arrDate[0]}";
+            textBlock.SetBinding(TextBlock.TextProperty, "arrDate[" + Position1.ToString() + "]");
             textBlock.Foreground = Brushes.Black;
             textBlock.FontSize = 12;
             Grid.SetColumn(textBlock, 0);
@@ -198,7 +198,7 @@ namespace InvoiceApp
 
             var textBlock2 = new TextBlock();
             textBlock2.FontFamily = textBlockFont;
-            textBlock2.Text = "{Binding arrDate[" + Position2.ToString() + "]}";
+            textBlock2.SetBinding(TextBlock.TextProperty, "arrDate[" + Position2.ToString() + "]");
             textBlock2.HorizontalAlignment = HorizontalAlignment.Center;
             textBlock2.Foreground = Brushes.Black;
             textBlock2.FontSize = 12;
@@ -207,7 +207,7 @@ namespace InvoiceApp
 
             var textBlock3 = new TextBlock();
             textBlock3.FontFamily = textBlockFont;
-            textBlock3.Text = "{Binding arrDate[" + Position3.ToString() + "]}";
+            textBlock3.SetBinding(TextBlock.TextProperty, "arrDate[" + Position3.ToString() + "]");
             textBlock3.HorizontalAlignment = HorizontalAlignment.Center;
             textBlock3.Foreground = Brushes.Black;
             textBlock3.FontSize = 12;

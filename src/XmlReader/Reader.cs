@@ -97,6 +97,8 @@ namespace InvoiceApp.XmlReader
             catch(System.IO.FileNotFoundException)
             {
                 Console.WriteLine("Not Found");
+
+                return;
             }
 
             Console.WriteLine(Doc.DocumentElement.OuterXml);
@@ -188,7 +190,7 @@ namespace InvoiceApp.XmlReader
 
             // Fehlahndlung falsches Format
 
-            if (CounterUserNode == null &&  CounterDateNode == null)
+            if (CounterUserNode == null || CounterDateNode == null || CodeNode == null)
             {
                 System.Windows.MessageBox.Show("Falsches Format oder falsche Datensätze");
 
@@ -332,7 +334,7 @@ namespace InvoiceApp.XmlReader
 
         /// <summary>
         /// Lists every dated measurement in the file, unfiltered by user and unchecked against the
-        /// format code.
+        /// format code; null when the file is missing or its header lacks a counter.
         /// </summary>
         public IEnumerable<UserDataModel> GetUserData()
         {
@@ -345,6 +347,13 @@ namespace InvoiceApp.XmlReader
             catch (System.IO.FileNotFoundException)
             {
                 Console.WriteLine("Not Found");
+
+                return null;
+            }
+
+            if (Doc.SelectSingleNode("//Header/CounterUser") == null || Doc.SelectSingleNode("//Header/CounterDate") == null)
+            {
+                return null;
             }
 
             int CounterUser = int.Parse(Doc.SelectSingleNode("//Header/CounterUser").InnerText);

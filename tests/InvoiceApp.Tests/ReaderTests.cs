@@ -94,11 +94,16 @@ namespace InvoiceApp.Tests
             Assert.Equal(new[] { "7 15.03.2024", "9 01.03.2024", "7 16.03.2024" }, data);
         }
 
+        // A header with CounterUser but without CounterDate.
+        private const string OneCounter = "<Export><Header><CounterUser>1</CounterUser><Code>165</Code></Header></Export>";
+
         public static IEnumerable<object[]> FaultyFiles => new[]
         {
             new object[] { null, "Datei im Verzeichnis : " },
             new object[] { "kein XML", "Datei : " },
             new object[] { "<Export><Header><Code>165</Code></Header></Export>", "Falsches Format oder falsche Datensätze" },
+            new object[] { OneCounter, "Falsches Format oder falsche Datensätze" },
+            new object[] { Export.Replace("<Code>165</Code>", ""), "Falsches Format oder falsche Datensätze" },
             new object[] { Export.Replace("<Code>165</Code>", "<Code>166</Code>"), "Achtung XML nicht kompatibel" }
         };
 
@@ -111,6 +116,27 @@ namespace InvoiceApp.Tests
 
             Assert.Null(new Reader().GetUserCount(path));
             Assert.StartsWith(message, Assert.Single(MessageBox.Shown));
+        }
+
+        // GetUserData and Read load the file that GetUserCount was given, after its message.
+        [Theory]
+        [InlineData(null)]
+        [InlineData(OneCounter)]
+        public void GetUserDataOfAFaultyFileGivesNull(string content)
+        {
+            Reader reader = new Reader();
+            reader.GetUserCount(content == null ? Path.Combine(_Directory, "missing.xml") : WriteFile(content));
+
+            Assert.Null(reader.GetUserData());
+        }
+
+        [Fact]
+        public void ReadOfAMissingFileStops()
+        {
+            Reader reader = new Reader();
+            reader.GetUserCount(Path.Combine(_Directory, "missing.xml"));
+
+            Assert.Null(Record.Exception(reader.Read));
         }
 
         [Theory]
