@@ -351,14 +351,18 @@ namespace InvoiceApp.XmlReader
                 return null;
             }
 
-            if (Doc.SelectSingleNode("//Header/CounterUser") == null || Doc.SelectSingleNode("//Header/CounterDate") == null)
+            XmlNode CounterUserNode = Doc.SelectSingleNode("//Header/CounterUser");
+
+            XmlNode CounterDateNode = Doc.SelectSingleNode("//Header/CounterDate");
+
+            if (CounterUserNode == null || CounterDateNode == null)
             {
                 return null;
             }
 
-            int CounterUser = int.Parse(Doc.SelectSingleNode("//Header/CounterUser").InnerText);
+            int CounterUser = int.Parse(CounterUserNode.InnerText);
 
-            int CounterDate = int.Parse(Doc.SelectSingleNode("//Header/CounterDate").InnerText);
+            int CounterDate = int.Parse(CounterDateNode.InnerText);
 
 
             List<UserDataModel> UserData = new List<UserDataModel>();
