@@ -45,9 +45,7 @@ namespace InvoiceApp
             Reader reader = new Reader();
             IEnumerable<UserModel> userTable = reader.GetUserCount("C:/Users/user/Desktop/TestDatei/TestSpeicher.xml");
 
-#pragma warning disable CS0219 // Die Variable ist zugewiesen, der Wert wird jedoch nie verwendet.
-            IEnumerable<UserDataModel> test = reader.GetUserData();
-#pragma warning restore CS0219 // Die Variable ist zugewiesen, der Wert wird jedoch nie verwendet.
+            reader.GetUserData();
 
             UserTable.ItemsSource = userTable;
         }
@@ -55,7 +53,7 @@ namespace InvoiceApp
         private void BtnGetData_Click(object sender, RoutedEventArgs e)
         {
             Reader reader = new Reader();
-            IEnumerable<UserModel> getUserTableCount = reader.GetUserCount("C:/Users/user/Desktop/TestDatei/TestSpeicher.xml");
+            reader.GetUserCount("C:/Users/user/Desktop/TestDatei/TestSpeicher.xml");
             IEnumerable<UserDataModel> getUserTable = reader.GetUserData();
 
             UserTable.ItemsSource = getUserTable;
@@ -195,9 +193,6 @@ namespace InvoiceApp
             BitmapImage imgSaveDark = new BitmapImage(new Uri("/Icons/SaveWhite.png", UriKind.Relative));
             BitmapImage imgSaveASDark = new BitmapImage(new Uri("/Icons/SaveAsWhite.png", UriKind.Relative));
             BitmapImage imgSelectAll = new BitmapImage(new Uri("/Icons/UserGroupWhite.png", UriKind.Relative));
-            new BitmapImage(new Uri("/Icons/PrintWhite.png", UriKind.Relative));
-            new BitmapImage(new Uri("/Icons/NoteWhite.png", UriKind.Relative));
-            new BitmapImage(new Uri("/Icons/InfoWhite.png", UriKind.Relative));
             BitmapImage imginfo = new BitmapImage(new Uri("/Icons/HelpWhite.png", UriKind.Relative));
             BitmapImage imgCreateInvoice = new BitmapImage(new Uri("/Icons/CreateWhite.png", UriKind.Relative));
             BitmapImage imgCreateInvoiceAsPDF = new BitmapImage(new Uri("/Icons/CreateAsWhite.png", UriKind.Relative));
@@ -205,8 +200,7 @@ namespace InvoiceApp
 
             // The theme is switched through ModernWpf's ThemeManager, which restyles the whole
             // application, not just this window.
-            ApplicationTheme applicationTheme = ApplicationTheme.Dark;
-            ThemeManager.Current.ApplicationTheme = applicationTheme;
+            ThemeManager.Current.ApplicationTheme = ApplicationTheme.Dark;
 
             // The two theme items are independent checkable items, so the other one must be
             // cleared by hand to act like a radio pair.
@@ -217,7 +211,6 @@ namespace InvoiceApp
             BtnIconOpen.Source = imgOpenDark;
             BtnIconSave.Source = imgSaveDark;
             BtnIconClose.Source = imgCloseDark;
-            BtnIconSave.Source = imgSaveDark;
             BtnIconSaveAs.Source = imgSaveASDark;
             BtnIconUndo.Source = imgUndo;
             BtnIconCreateInvoice.Source = imgCreateInvoice;
@@ -239,16 +232,12 @@ namespace InvoiceApp
             BitmapImage imgSaveBlack = new BitmapImage(new Uri("/Icons/SaveBlack.png", UriKind.Relative));
             BitmapImage imgSaveASBlack = new BitmapImage(new Uri("/Icons/SaveAsBlack.png", UriKind.Relative));
             BitmapImage imgselectBlack = new BitmapImage(new Uri("/Icons/UserGroupBlack.png", UriKind.Relative));
-            new BitmapImage(new Uri("/Icons/PrintBlack.png", UriKind.Relative));
-            new BitmapImage(new Uri("/Icons/NoteBlack.png", UriKind.Relative));
-            new BitmapImage(new Uri("/Icons/InfoBlack.png", UriKind.Relative));
             BitmapImage imginfo = new BitmapImage(new Uri("/Icons/HelpBlack.png", UriKind.Relative));
             BitmapImage imgCreateInvoice = new BitmapImage(new Uri("/Icons/CreateBlack.png", UriKind.Relative));
             BitmapImage imgCreateInvoiceAsPDF = new BitmapImage(new Uri("/Icons/CreateAsBlack.png", UriKind.Relative));
             BitmapImage imgUndo = new BitmapImage(new Uri("/Icons/UndoBlack.png", UriKind.Relative));
 
-            ApplicationTheme applicationTheme = ApplicationTheme.Light;
-            ThemeManager.Current.ApplicationTheme = applicationTheme;
+            ThemeManager.Current.ApplicationTheme = ApplicationTheme.Light;
 
             BtnGetLight.IsChecked = true;
             BtnGetDark.IsChecked = false;
@@ -256,7 +245,6 @@ namespace InvoiceApp
             BtnIconOpen.Source = imgOpenBlack;
             BtnIconSave.Source = imgSaveBlack;
             BtnIconClose.Source = imgCloseBlack;
-            BtnIconSave.Source = imgSaveBlack;
             BtnIconSaveAs.Source = imgSaveASBlack;
             BtnIconUndo.Source = imgUndo;
             BtnIconCreateInvoice.Source = imgCreateInvoice;
@@ -276,8 +264,6 @@ namespace InvoiceApp
                 // PNG, and the bitmap is shared by both snapshot branches.
                 RenderTargetBitmap renderTargetBitmap = new RenderTargetBitmap(800, 535, 96, 96, PixelFormats.Pbgra32);
                 PngBitmapEncoder pngImage = new PngBitmapEncoder();
-
-                ItemsControl item = new ItemsControl();
 
                 // Only UserModel rows carry a check box; the UserDataModel rows of the get-data
                 // button are skipped.
@@ -319,7 +305,6 @@ namespace InvoiceApp
                 // or one outside a UserModel row, there is nothing to bill and the handler returns.
                 if (selItem.Count() < 1)
                 {
-                    UserTable.CurrentCell.ToString();
                     DataGridCellInfo cell = UserTable.CurrentCell;
                     if (cell.Column == null || !(cell.Item is UserModel))
                         return;
@@ -358,14 +343,14 @@ namespace InvoiceApp
             // they refresh only if UserModel raises change notification.
             foreach (var item in UserTable.Items.OfType<UserModel>())
             {
-                ((UserModel)item).IsSelected = true;
+                item.IsSelected = true;
             }
         }
         private void chkSelectAll_Unchecked(object sender, RoutedEventArgs e)
         {
             foreach (var item in UserTable.Items.OfType<UserModel>())
             {
-                ((UserModel)item).IsSelected = false;
+                item.IsSelected = false;
             }
         }
 
@@ -409,22 +394,8 @@ namespace InvoiceApp
                                                        where item.ID == selItem.ElementAt(0)
                                                        select item;
 
-            string testconvert = Convert.ToString(userFilter.ElementAt(0).ID);
-            string testconvert1 = Convert.ToString(userFilter.ElementAt(0).CaseID);
-            string testconvert2 = Convert.ToString(userFilter.ElementAt(0).MeasureSum);
-            string testconvert3 = Convert.ToString(userFilter.ElementAt(0).arrDate.Count());
-            string testconvert4 = Convert.ToString(userFilter.ElementAt(0).HardwareVersion);
-            string testconvert5 = Convert.ToString(userFilter.ElementAt(0).SoftwareVersion);
-            string testconvert6 = Convert.ToString(userFilter.ElementAt(0).LastCal);
-
             // Only the first checked ID is used; any other checked rows are ignored here.
             Invoice invoice = new Invoice(selItem.ElementAt(0), userFilter);
-
-            InvoiceUserHeader getHeader = new InvoiceUserHeader(userFilter.ElementAt(0).ID);
-            InvoiceBody body = new InvoiceBody(userFilter.ElementAt(0).arrDate);
-
-
-            int test = userFilter.ElementAt(0).arrDate.Count();
 
             invoice.Show();
 
