@@ -22,16 +22,16 @@ namespace InvoiceApp
             // Data is a deferred query, so each ElementAt(0) below reruns the filter. With no item
             // matching ID, the first ElementAt(0) throws ArgumentOutOfRangeException.
             var Data = ((IEnumerable<DataModel.UserModel>)ModelClass).Where(item => item.ID == ID);
-            string Date1 = Convert.ToString(Data.ElementAt(0).CaseID);
-            string Date2 = Convert.ToString(Data.ElementAt(0).MeasureSum);
-            string Date3 = Convert.ToString(Data.ElementAt(0).arrDate.Count());
-            string Date4 = Convert.ToString(Data.ElementAt(0).HardwareVersion);
-            string Date5 = Convert.ToString(Data.ElementAt(0).SoftwareVersion);
-            string Date6 = Convert.ToString(Data.ElementAt(0).LastCal);
+            string CaseID = Convert.ToString(Data.ElementAt(0).CaseID);
+            string MeasureSum = Convert.ToString(Data.ElementAt(0).MeasureSum);
+            string CountArray = Convert.ToString(Data.ElementAt(0).arrDate.Count());
+            string HardwareVersion = Convert.ToString(Data.ElementAt(0).HardwareVersion);
+            string SoftwareVersion = Convert.ToString(Data.ElementAt(0).SoftwareVersion);
+            string LastCal = Convert.ToString(Data.ElementAt(0).LastCal);
 
             InvoiceBody IB = new InvoiceBody(Data.ElementAt(0).arrDate);
             InvoiceUserHeader IH = new InvoiceUserHeader(Data.ElementAt(0).ID);
-            InvoiceHeader IHH = new InvoiceHeader(Date1, Date2, Date3, Date4, Date5, Date6);
+            InvoiceHeader IHH = new InvoiceHeader(CaseID, MeasureSum, CountArray, HardwareVersion, SoftwareVersion, LastCal);
 
             // Each part goes into its own row of MainGrid.
             GridHeader.Children.Add(IHH);

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Media;
-using static InvoiceApp.InvoiceSecond;
 
 namespace InvoiceApp
 {
@@ -26,11 +25,11 @@ namespace InvoiceApp
                 // Same preconditions as Invoice: ModelClass must be an IEnumerable<UserModel>, and
                 // at least one item must match ID, or ElementAt(0) throws.
                 var DS = (IEnumerable<UserModel>)ModelClass;
-                var Test = DS.Where(item => item.ID == ID);
+                var Data = DS.Where(item => item.ID == ID);
                 // The DataContext is the filtered query itself, not a single UserModel.
-                DataContext = Test;
+                DataContext = Data;
 
-                InvoiceBody IB = new InvoiceBody(Test.ElementAt(0).arrDate);
+                InvoiceBody IB = new InvoiceBody(Data.ElementAt(0).arrDate);
                 UIControl.Child = IB;
             }
         }
@@ -46,7 +45,6 @@ namespace InvoiceApp
                 if (pd.ShowDialog() == true)
                 {
                     IDocumentPaginatorSource dps = FlowDoc;
-                    var lDps = new FittedDocumentPaginator(dps.DocumentPaginator, 1.0);
                     // This prints the whole FlowDoc through its own paginator, unscaled. "Welp" is
                     // the print job title shown in the print queue.
                     pd.PrintDocument(dps.DocumentPaginator, "Welp");
@@ -67,7 +65,6 @@ namespace InvoiceApp
         private List<UserDataModel> CreateReadableUserData(int ID, string[] arrDate)
         {
             List<UserDataModel> Data = new List<UserDataModel>();
-            FlowDocument textRangeDoc = new FlowDocument();
 
             for (int i = 0; i < arrDate.Count(); i++)
             {
@@ -117,8 +114,6 @@ namespace InvoiceApp
             ItemRow1.Cells[0].FontWeight = FontWeights.Normal;
 
             table.RowGroups[0].Rows.Add(new TableRow());
-
-            var ItemRow2 = table.RowGroups[0].Rows[3];
 
             return Doc;
         }
