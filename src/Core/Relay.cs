@@ -29,10 +29,10 @@ namespace InvoiceApp.Core
             _CanExecute = canExecute;
         }
 
-        public bool  CanExecute(object paremeter)
+        public bool  CanExecute(object parameter)
         {
             // With no predicate supplied, the command is always executable.
-            return _CanExecute == null || _CanExecute(paremeter);
+            return _CanExecute == null || _CanExecute(parameter);
                 
         }
 

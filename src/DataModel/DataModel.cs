@@ -105,7 +105,7 @@ namespace InvoiceApp.DataModel
 
             set
             {
-                _arrDate[Index] = Convert.ToString(value);
+                _arrDate[Index] = value;
             }
         }
 

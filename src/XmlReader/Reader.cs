@@ -390,11 +390,11 @@ namespace InvoiceApp.XmlReader
         /// </summary>
         public string ConvertToDate(int Date)
         {
-            string UnixDateToHex;
+            string HexDate;
 
-            UnixDateToHex = Date.ToString("x");
+            HexDate = Date.ToString("x");
 
-            int valueCount = UnixDateToHex.Length;
+            int valueCount = HexDate.Length;
 
             char[] Year = new char[4];
 
@@ -402,52 +402,52 @@ namespace InvoiceApp.XmlReader
 
             char[] Day = new char[2];
 
-            char[] DayClear = new char[10];
+            char[] FormattedDate = new char[10];
 
             // Seven hex digits mean a one-digit day, so it is padded with a leading '0'. Example:
             // 0x1032024 gives "01.03.2024".
             if (valueCount == 7)
             {
-                UnixDateToHex.CopyTo(3, Year, 0, 4);
+                HexDate.CopyTo(3, Year, 0, 4);
 
-                UnixDateToHex.CopyTo(1, Month, 0, 2);
+                HexDate.CopyTo(1, Month, 0, 2);
 
-                UnixDateToHex.CopyTo(0, Day, 1, 1);
+                HexDate.CopyTo(0, Day, 1, 1);
 
                 Day[0] = '0';
             }
 
             if (valueCount == 8)
             {
-                UnixDateToHex.CopyTo(4, Year, 0, 4);
+                HexDate.CopyTo(4, Year, 0, 4);
 
-                UnixDateToHex.CopyTo(2, Month, 0, 2);
+                HexDate.CopyTo(2, Month, 0, 2);
 
-                UnixDateToHex.CopyTo(0, Day, 0, 2);
+                HexDate.CopyTo(0, Day, 0, 2);
 
             }
 
-            DayClear[0] = Day[0];
+            FormattedDate[0] = Day[0];
 
-            DayClear[1] = Day[1];
+            FormattedDate[1] = Day[1];
 
-            DayClear[2] = '.';
+            FormattedDate[2] = '.';
 
-            DayClear[3] = Month[0];
+            FormattedDate[3] = Month[0];
 
-            DayClear[4] = Month[1];
+            FormattedDate[4] = Month[1];
 
-            DayClear[5] = '.';
+            FormattedDate[5] = '.';
 
-            DayClear[6] = Year[0];
+            FormattedDate[6] = Year[0];
 
-            DayClear[7] = Year[1];
+            FormattedDate[7] = Year[1];
 
-            DayClear[8] = Year[2];
+            FormattedDate[8] = Year[2];
 
-            DayClear[9] = Year[3];
+            FormattedDate[9] = Year[3];
 
-            return new string(DayClear);
+            return new string(FormattedDate);
         }
 
         /// <summary>
@@ -457,9 +457,7 @@ namespace InvoiceApp.XmlReader
         public string ConvertToTime(string Time)
         {
             // eine Messung hat 30 Sekunden 
-            string HelpTime = TimeSpan.FromMinutes((int.Parse(Time) * 30f) / 60f).ToString();
-
-            return HelpTime;
+            return TimeSpan.FromMinutes((int.Parse(Time) * 30f) / 60f).ToString();
         }
 
 
